@@ -41,7 +41,7 @@ public class EnemySpawn1 : MonoBehaviour
             // empty array throws.
             Transform randomSpawn = spawnPoints[Random.Range(0, spawnPoints.Length)];
             GameObject randomEnemy = enemies[Random.Range(0, enemies.Length)];
-            GameObject tempEnemy = Instantiate(randomEnemy, randomSpawn.position, randomSpawn.rotation);
+            Instantiate(randomEnemy, randomSpawn.position, randomSpawn.rotation);
             // The float Random.Range includes both bounds. By default the delay is 0.1 to 1
             // seconds.
             float randomDelay = Random.Range(minDelay, maxDelay);
